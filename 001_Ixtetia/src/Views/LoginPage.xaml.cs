@@ -1,0 +1,95 @@
+using Ixtetia.views;
+using System;
+using System.Net.Http;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Plugin.Media;
+using Plugin.Media.Abstractions;
+using Xamarin.Essentials;
+using System.Linq;
+
+namespace Ixtetia.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class LoginPage : ContentPage
+    {
+        public LoginPage()
+        {
+            InitializeComponent();
+
+        }
+        async void Register_Clicked(object sender, EventArgs e)
+        {
+            await Navigation.PushAsync(new Contactinfo());
+
+        }
+
+
+        async void SimpleButton_Clicked(object sender, EventArgs e)
+        {
+            if (Connectivity.NetworkAccess != NetworkAccess.Internet)
+            {
+                await DisplayAlert("لا يوجد اتصال بالانترنت", "تاكد من اتصالك بالانترنت", "ok");
+                return;
+            }
+            activity.Color = Color.DarkRed;
+            activity.IsEnabled = true;
+            activity.IsVisible = true;
+            activity.IsRunning = true;
+
+
+
+
+            var url1 = "http://203.0.113.10/api/method/login?usr=" + Uri.EscapeDataString(nu_gu.Text ?? "") + "&pwd=" + Uri.EscapeDataString(Password.Text ?? "");
+
+            var handler = new HttpClientHandler { AllowAutoRedirect = false, UseCookies = true };
+            HttpClient client = new HttpClient(handler);
+            client.DefaultRequestHeaders.Add("Accept", "application/json");
+
+
+
+
+            HttpResponseMessage response = await client.GetAsync(url1);
+
+            if (response.IsSuccessStatusCode)
+
+            {
+
+                App.sid = response.Headers.GetValues("Set-Cookie").First();
+                App.UserName = nu_gu.Text;
+                await Navigation.PushAsync(new NavigationPage(new MainPage()));
+                activity.IsEnabled = false;
+                activity.IsVisible = false;
+                activity.IsRunning = false;
+                Application.Current.MainPage = new NavigationPage(new MainPage());
+
+            }
+
+            else
+            {
+                activity.IsEnabled = false;
+                activity.IsVisible = false;
+                activity.IsRunning = false;
+                await DisplayAlert("تنبية", "بيانات الدخول غير صحيحة ", "موافق", "الغاء");
+
+            }
+
+
+        }
+
+
+
+
+        async void website_Clicked(object sender, EventArgs e)
+        {
+
+            await Navigation.PushAsync(new Webpage());
+           
+        }
+
+
+
+
+
+    }
+}
