@@ -7,11 +7,8 @@ using Xamarin.Forms.Internals;
 using Newtonsoft.Json;
 using Ixtetia.views;
 using Newtonsoft.Json.Linq;
-using Ixtetia.Workflow;
 using DevExpress.XamarinForms.CollectionView;
 using Ixtetia.Model;
-using Ixtetia.Services.EventArg;
-using Ixtetia.Services.Interface;
 
 namespace Ixtetia
 {

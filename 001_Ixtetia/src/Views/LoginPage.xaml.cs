@@ -57,11 +57,11 @@ namespace Ixtetia.Views
 
                 App.sid = response.Headers.GetValues("Set-Cookie").First();
                 App.UserName = nu_gu.Text;
-                await Navigation.PushAsync(new NavigationPage(new MainPage()));
+                await Navigation.PushAsync(new NavigationPage(new views.MainPage()));
                 activity.IsEnabled = false;
                 activity.IsVisible = false;
                 activity.IsRunning = false;
-                Application.Current.MainPage = new NavigationPage(new MainPage());
+                Application.Current.MainPage = new NavigationPage(new views.MainPage());
 
             }
 

@@ -9,7 +9,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DevExpress.XamarinForms.DataGrid;
 using Xamarin.Essentials;
-using Ixtetia.Class;
 using System.Net.Http.Headers;
 
 namespace Ixtetia.views

@@ -4,7 +4,6 @@ using System.Text;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Net.Http;
-using DevExpress.XamarinForms.Grid;
 using DevExpress.XamarinForms.Charts;
 using DevExpress.XamarinForms.Editors;
 using DevExpress.XamarinForms.CollectionView;
