@@ -35,6 +35,7 @@ namespace PhoneHost
             {
                 var app = new App();
                 app.DescendantAdded += (sender, e) => Enable(e.Element);
+                app.PropertyChanged += (sender, e) => Enable(app.MainPage);
                 Enable(app.MainPage);
             });
         }
@@ -186,7 +187,7 @@ namespace PhoneHost
         {
             var page = Shown;
             output.AppendLine($"=== {page.GetType().Name}: {page.Title?.Trim()}");
-            foreach (var tabs in Chain().OfType<TabbedPage>())
+            foreach (var tabs in Chain().OfType<TabbedPage>().Where(tabs => tabs.Children.Count > 1))
                 output.AppendLine("tabs: " + string.Join(" | ", tabs.Children.Select(tab => tab == tabs.CurrentPage ? $"*{tab.Title}*" : tab.Title)));
             var names = Names();
             foreach (var element in Visible(page))
@@ -244,7 +245,8 @@ namespace PhoneHost
 
         void ShowAlert(Page page, AlertArguments alert)
         {
-            output.AppendLine($"alert: {alert.Title} | {alert.Message} | [{alert.Accept}] [{alert.Cancel}]");
+            var buttons = new[] { alert.Accept, alert.Cancel }.Where(button => !string.IsNullOrEmpty(button)).Select(button => $"[{button}]");
+            output.AppendLine($"alert: {alert.Title} | {alert.Message} | {string.Join(" ", buttons)}");
             alert.SetResult(false);
         }
 
@@ -316,11 +318,13 @@ namespace PhoneHost
             public override void OperationCompleted() => Interlocked.Decrement(ref operations);
             public override SynchronizationContext CreateCopy() => this;
 
-            /// <summary>Runs the posted work until the async handlers have ended and nothing has been posted for a short spell.</summary>
+            /// <summary>Runs the posted work until the async handlers have ended and nothing has been posted
+            /// for a short spell, or half a minute has passed.</summary>
             public void RunUntilIdle()
             {
                 thread = Thread.CurrentThread;
-                while (queue.TryTake(out var item, Quiet) || Volatile.Read(ref operations) > 0)
+                var deadline = DateTime.UtcNow.AddSeconds(30);
+                while ((queue.TryTake(out var item, Quiet) || Volatile.Read(ref operations) > 0) && DateTime.UtcNow < deadline)
                     item.work?.Invoke(item.state);
             }
         }
