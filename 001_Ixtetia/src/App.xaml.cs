@@ -19,7 +19,8 @@ namespace Ixtetia
         public static int nu_gu { get; set; }
         public static String sid { get; set; }
 
-        public static Uri Url { get; set; }
+        /// <summary>The company's Frappe server: every request of the app is built on it.</summary>
+        public static Uri Url { get; set; } = new Uri("http://203.0.113.10/");
 
         public App()
         {

@@ -21,7 +21,7 @@ namespace Ixtetia.views
             hc.DefaultRequestHeaders.Accept.Clear();
             hc.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             hc.DefaultRequestHeaders.Add("Cookie", App.sid);
-            var response = await hc.GetAsync("http://203.0.113.10/api/resource/Employee?fields=[\"*\"]");
+            var response = await hc.GetAsync(App.Url + "api/resource/Employee?fields=[\"*\"]");
             if (response.IsSuccessStatusCode)
             {
                 var reponseResult = await response.Content.ReadAsStringAsync();

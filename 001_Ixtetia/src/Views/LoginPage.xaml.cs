@@ -40,7 +40,7 @@ namespace Ixtetia.Views
 
 
 
-            var url1 = "http://203.0.113.10/api/method/login?usr=" + Uri.EscapeDataString(nu_gu.Text ?? "") + "&pwd=" + Uri.EscapeDataString(Password.Text ?? "");
+            var url1 = App.Url + "api/method/login?usr=" + Uri.EscapeDataString(nu_gu.Text ?? "") + "&pwd=" + Uri.EscapeDataString(Password.Text ?? "");
 
             var handler = new HttpClientHandler { AllowAutoRedirect = false, UseCookies = true };
             HttpClient client = new HttpClient(handler);

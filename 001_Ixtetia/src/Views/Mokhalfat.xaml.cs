@@ -27,7 +27,7 @@ namespace Ixtetia.views
                 public List<T> Data { get; set; }
             }
 
-            private const string BaseUrl = "http://203.0.113.10/api/resource/Mokhalfat?fields=\"*\"";
+            private static string BaseUrl => App.Url + "api/resource/Mokhalfat?fields=\"*\"";
 
             public static async Task<List<Mokhalfats>> GetMokhalfatAsync()
             {

@@ -18,7 +18,7 @@ namespace Ixtetia.views
 	{
         public class TathlomatApi
         {
-            private const string BaseUrl = "http://203.0.113.10/api/resource/Tathlomat?fields=\"*\"";
+            private static string BaseUrl => App.Url + "api/resource/Tathlomat?fields=\"*\"";
 
             public static async Task<List<Tathlom>> GetTathlomatAsync()
             {

@@ -26,7 +26,7 @@ namespace Ixtetia.views
 
         public class TathlomatApi
         {
-            private const string BaseUrl = "http://203.0.113.10/api/resource/Tathlomat?fields=[\"*\"]&filters=[[\"docstatus\", \"!=\", \"2\"]] &order_by=creation desc";
+            private static string BaseUrl => App.Url + "api/resource/Tathlomat?fields=[\"*\"]&filters=[[\"docstatus\", \"!=\", \"2\"]] &order_by=creation desc";
 
             public static async Task<List<Tathlom>> GetTathlomatAsync()
             {

@@ -29,7 +29,7 @@ namespace Ixtetia.views
 
         public class MonthlyApi
         {
-            private const string BaseUrl = "http://203.0.113.10/api/resource/monthly_gurad_data?fields=[\"*\"]&order_by=creation desc";
+            private static string BaseUrl => App.Url + "api/resource/monthly_gurad_data?fields=[\"*\"]&order_by=creation desc";
 
             public static async Task<List<Monthly>> GetMonthlyAsync()
             {

@@ -25,7 +25,7 @@ namespace Ixtetia.views
         }
         public class SolfApi
         {
-            private const string BaseUrl = "http://203.0.113.10/api/resource/Solfh_groth?fields=[\"*\"]&filters=[[\"docstatus\", \"!=\", \"2\"]] &order_by=creation desc";
+            private static string BaseUrl => App.Url + "api/resource/Solfh_groth?fields=[\"*\"]&filters=[[\"docstatus\", \"!=\", \"2\"]] &order_by=creation desc";
             public static async Task<List<solf>> GetSolfAsync()
             {
                 var httpClient = new HttpClient();

@@ -19,7 +19,7 @@ namespace Ixtetia.views {
         //update phon number
         private async System.Threading.Tasks.Task UpdatephoneAsync() {
             try {
-                string url = "http://203.0.113.10/api/resource/Employee/" + App.EmployeeID.ToString();
+                string url = App.Url + "api/resource/Employee/" + App.EmployeeID.ToString();
                 HttpClient hc = new HttpClient();
                 hc.DefaultRequestHeaders.Accept.Clear();
                 hc.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
@@ -45,7 +45,7 @@ namespace Ixtetia.views {
             hc.DefaultRequestHeaders.Accept.Clear();
             hc.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             hc.DefaultRequestHeaders.Add("Cookie", App.sid);
-            var url1 = "http://203.0.113.10/api/resource/Employee/" + App.EmployeeID.ToString();
+            var url1 = App.Url + "api/resource/Employee/" + App.EmployeeID.ToString();
             HttpResponseMessage response = await hc.GetAsync(url1);
             if (response.IsSuccessStatusCode) {
                 var json = await response.Content.ReadAsStringAsync();

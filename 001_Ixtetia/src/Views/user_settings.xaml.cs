@@ -33,7 +33,7 @@ namespace Ixtetia.views
 
                 HttpClient client = new HttpClient(handler);
 
-                HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, "http://203.0.113.10/api/method/logout");
+                HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, App.Url + "api/method/logout");
 
                 request.Headers.Add("Accept", "application/json");
 
@@ -60,7 +60,7 @@ namespace Ixtetia.views
             try
             {
 
-                string baseURL = "http://203.0.113.10/api/resource/User/"+ App.UserName.ToString() + "@company.example";
+                string baseURL = App.Url + "api/resource/User/"+ App.UserName.ToString() + "@company.example";
                 HttpClient hc = new HttpClient();
                 hc.DefaultRequestHeaders.Accept.Clear();
                 hc.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
