@@ -27,13 +27,13 @@ namespace Ixtetia.views
             row4.WidthRequest = Convert.ToInt32(Math.Round(DeviceDisplay.MainDisplayInfo.Width / DeviceDisplay.MainDisplayInfo.Density * 0.75));
 
 
-            // Height is not divided by Density, so this value is in pixels while HeightRequest is
-            // read as device-independent units. Example: 2340 px / 7 gives 334.
-            row0.HeightRequest = Convert.ToInt32(Math.Round(DeviceDisplay.MainDisplayInfo.Height / 7));
-            row1.HeightRequest = Convert.ToInt32(Math.Round(DeviceDisplay.MainDisplayInfo.Height / 7));
-            row2.HeightRequest = Convert.ToInt32(Math.Round(DeviceDisplay.MainDisplayInfo.Height / 7));
-            row3.HeightRequest = Convert.ToInt32(Math.Round(DeviceDisplay.MainDisplayInfo.Height / 7));
-            row4.HeightRequest = Convert.ToInt32(Math.Round(DeviceDisplay.MainDisplayInfo.Height / 7));
+            // Height is in pixels too, so it is divided by Density as well; the tile then takes a
+            // seventh of that. Example: 2340 px at density 3 gives 780 units, so 111.
+            row0.HeightRequest = Convert.ToInt32(Math.Round(DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density / 7));
+            row1.HeightRequest = Convert.ToInt32(Math.Round(DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density / 7));
+            row2.HeightRequest = Convert.ToInt32(Math.Round(DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density / 7));
+            row3.HeightRequest = Convert.ToInt32(Math.Round(DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density / 7));
+            row4.HeightRequest = Convert.ToInt32(Math.Round(DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density / 7));
 
         }
         async void btnemp_Clicked(object sender, EventArgs e)
