@@ -91,7 +91,7 @@ namespace PhoneHost
                 case "type":
                     var parts = argument.Split(new[] { ' ' }, 2);
                     if (Shown.FindByName<object>(parts[0]) is InputView field)
-                        field.SetValue(InputView.TextProperty, parts.Length > 1 ? parts[1] : "");
+                        field.Text = parts.Length > 1 ? parts[1] : "";
                     else
                         output.AppendLine("no text field named " + parts[0]);
                     return;
@@ -131,12 +131,10 @@ namespace PhoneHost
             }
             foreach (var page in Chain())
             {
-                var tab = (page as MultiPage<Page>)?.Children.FirstOrDefault(child => child.Title?.Trim() == text);
-                var slide = (page as MultiPage<ContentPage>)?.Children.FirstOrDefault(child => child.Title?.Trim() == text);
-                if (tab != null)
-                    ((TabbedPage)page).CurrentPage = tab;
-                else if (slide != null)
-                    ((CarouselPage)page).CurrentPage = slide;
+                if (page is TabbedPage tabs && tabs.Children.FirstOrDefault(child => child.Title?.Trim() == text) is Page tab)
+                    tabs.CurrentPage = tab;
+                else if (page is CarouselPage slides && slides.Children.FirstOrDefault(child => child.Title?.Trim() == text) is ContentPage slide)
+                    slides.CurrentPage = slide;
                 else
                     continue;
                 return true;

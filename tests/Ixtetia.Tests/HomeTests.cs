@@ -21,13 +21,13 @@ namespace Ixtetia.Tests
         [Fact]
         public void GuardDataShowsTheGuardsOwnRecord()
         {
-            LogIn("1002", "Guard@1002");
+            LogIn();
             var screen = phone.Run("tap بيانات الحارس");
-            Assert.Contains("=== Employee: ناصر محمد سعيد العولقي", screen);
-            Assert.Contains("nu_gu: 1002", screen);
-            Assert.Contains("phone: 733456789", screen);
-            Assert.Contains("mother_name: مريم صالح", screen);
-            Assert.DoesNotContain("صالح أحمد", screen);
+            Assert.Contains("=== Employee: صالح أحمد علي الحميري", screen);
+            Assert.Contains("nu_gu: 1001", screen);
+            Assert.Contains("phone: 771234567", screen);
+            Assert.Contains("mother_name: فاطمة حسن", screen);
+            Assert.DoesNotContain("ناصر", screen);
         }
 
         [Fact]

@@ -31,6 +31,15 @@ namespace Ixtetia.Tests
         }
 
         [Fact]
+        public void HelpTabShowsTheHelpPage()
+        {
+            LogIn();
+            var screen = phone.Run("tap مساعدة");
+            Assert.Contains("=== help_page", screen);
+            Assert.Contains("tabs: الرئيسية | اعدادات | *مساعدة*", screen);
+        }
+
+        [Fact]
         public void LogOutClosesTheApp()
         {
             LogIn();
