@@ -35,7 +35,11 @@ namespace PhoneHost
             {
                 var app = new App();
                 app.DescendantAdded += (sender, e) => Enable(e.Element);
-                app.PropertyChanged += (sender, e) => Enable(app.MainPage);
+                app.PropertyChanged += (sender, e) =>
+                {
+                    if (e.PropertyName == nameof(Application.MainPage))
+                        Enable(app.MainPage);
+                };
                 Enable(app.MainPage);
             });
         }
