@@ -32,8 +32,10 @@ namespace FrappeServer
 
             IResult Denied() => Results.Json(new { exc_type = "PermissionError" }, statusCode: 403);
 
-            app.MapGet("/api/method/login", (string usr, string pwd, HttpResponse response) =>
+            app.MapPost("/api/method/login", async (HttpRequest request, HttpResponse response) =>
             {
+                var form = await request.ReadFormAsync();
+                string usr = form["usr"], pwd = form["pwd"];
                 var user = users.FirstOrDefault(u => ((string)u["username"] == usr || (string)u["name"] == usr) && (string)u["password"] == pwd);
                 if (user == null)
                     return Results.Json(new { message = "Invalid login credentials" }, statusCode: 401);

@@ -33,11 +33,19 @@ namespace Ixtetia.Tests
         }
 
         [Fact]
-        public void WrongPasswordIsRefusedAndTheRightOneOpensTheMainPage()
+        public void WrongPasswordAndUnreachableServerAreReportedAndTheRightOneOpensTheMainPage()
         {
             var screen = LogIn(password: "Guard@1002");
             Assert.Contains("alert: تنبية | بيانات الدخول غير صحيحة", screen);
             Assert.Contains("=== LoginPage", screen);
+
+            var server = App.Url;
+            App.Url = new Uri("http://127.0.0.1:9/");
+            screen = LogIn();
+            Assert.Contains("alert: خطاء | ", screen);
+            Assert.Contains("=== LoginPage", screen);
+            Assert.DoesNotContain("(busy)", screen);
+            App.Url = server;
 
             screen = LogIn();
             Assert.Contains("=== ContentPage: الرئيسية", screen);

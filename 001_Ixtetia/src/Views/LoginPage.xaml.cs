@@ -1,5 +1,6 @@
 using Ixtetia.views;
 using System;
+using System.Collections.Generic;
 using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -40,41 +41,50 @@ namespace Ixtetia.Views
 
 
 
-            var url1 = App.Url + "api/method/login?usr=" + Uri.EscapeDataString(nu_gu.Text ?? "") + "&pwd=" + Uri.EscapeDataString(Password.Text ?? "");
-
-            var handler = new HttpClientHandler { AllowAutoRedirect = false, UseCookies = true };
-            HttpClient client = new HttpClient(handler);
-            client.DefaultRequestHeaders.Add("Accept", "application/json");
-
-
-
-
-            HttpResponseMessage response = await client.GetAsync(url1);
-
-            if (response.IsSuccessStatusCode)
-
+            try
             {
+                var url1 = App.Url + "api/method/login";
+                var credentials = new FormUrlEncodedContent(new Dictionary<string, string> { ["usr"] = nu_gu.Text ?? "", ["pwd"] = Password.Text ?? "" });
 
-                App.sid = response.Headers.GetValues("Set-Cookie").First();
-                App.UserName = nu_gu.Text;
-                await Navigation.PushAsync(new NavigationPage(new views.MainPage()));
+                var handler = new HttpClientHandler { AllowAutoRedirect = false, UseCookies = true };
+                HttpClient client = new HttpClient(handler);
+                client.DefaultRequestHeaders.Add("Accept", "application/json");
+
+
+
+
+                HttpResponseMessage response = await client.PostAsync(url1, credentials);
+
+                if (response.IsSuccessStatusCode)
+
+                {
+
+                    App.sid = response.Headers.GetValues("Set-Cookie").First();
+                    App.UserName = nu_gu.Text;
+                    await Navigation.PushAsync(new NavigationPage(new views.MainPage()));
+                    activity.IsEnabled = false;
+                    activity.IsVisible = false;
+                    activity.IsRunning = false;
+                    Application.Current.MainPage = new NavigationPage(new views.MainPage());
+
+                }
+
+                else
+                {
+                    activity.IsEnabled = false;
+                    activity.IsVisible = false;
+                    activity.IsRunning = false;
+                    await DisplayAlert("تنبية", "بيانات الدخول غير صحيحة ", "موافق", "الغاء");
+
+                }
+            }
+            catch (Exception ex)
+            {
                 activity.IsEnabled = false;
                 activity.IsVisible = false;
                 activity.IsRunning = false;
-                Application.Current.MainPage = new NavigationPage(new views.MainPage());
-
+                await DisplayAlert("خطاء", ex.Message.ToString(), "موافق");
             }
-
-            else
-            {
-                activity.IsEnabled = false;
-                activity.IsVisible = false;
-                activity.IsRunning = false;
-                await DisplayAlert("تنبية", "بيانات الدخول غير صحيحة ", "موافق", "الغاء");
-
-            }
-
-
         }
 
 
