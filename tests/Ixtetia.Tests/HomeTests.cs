@@ -1,3 +1,6 @@
+using System;
+using System.Net.Http;
+using System.Text;
 using Xunit;
 using Xamarin.Forms;
 
@@ -28,6 +31,22 @@ namespace Ixtetia.Tests
             Assert.Contains("phone: 771234567", screen);
             Assert.Contains("mother_name: فاطمة حسن", screen);
             Assert.DoesNotContain("ناصر", screen);
+
+            using (var client = new HttpClient())
+            {
+                client.DefaultRequestHeaders.Add("Cookie", App.sid);
+                var emptied = new StringContent("{\"nu_appoin\": \"\"}", Encoding.UTF8, "application/json");
+                client.PutAsync(App.Url + "api/resource/Employee/" + App.EmployeeID, emptied).Result.EnsureSuccessStatusCode();
+            }
+            phone.Run("back");
+            screen = phone.Run("tap بيانات الحارس");
+            Assert.Contains("nu_gu: \n", screen.Replace("\r", ""));
+            Assert.Contains("phone: 771234567", screen);
+            Assert.DoesNotContain("alert:", screen);
+
+            phone.Run("back");
+            App.Url = new Uri("http://127.0.0.1:9/");
+            Assert.Contains("alert: خطاء | ", phone.Run("tap بيانات الحارس"));
         }
 
         [Fact]
@@ -42,6 +61,9 @@ namespace Ixtetia.Tests
             Assert.DoesNotContain("تم صرف الراتب كاملا", screen);
 
             Assert.Contains("تم صرف الراتب كاملا", phone.Run("tap الراتب"));
+
+            App.sid = "sid=expired";
+            Assert.Contains("alert: error | ", phone.Run("refresh"));
         }
 
         [Fact]
@@ -75,6 +97,9 @@ namespace Ixtetia.Tests
             Assert.Contains("30000", screen);
             Assert.DoesNotContain("SOL-0002", screen);
             Assert.DoesNotContain("SOL-0004", screen);
+
+            App.sid = "sid=expired";
+            Assert.Contains("alert: error | ", phone.Run("refresh"));
         }
 
         [Fact]
@@ -86,6 +111,9 @@ namespace Ixtetia.Tests
             Assert.Contains("تأخر ساعة عن المناوبة الصباحية", screen);
             Assert.Contains("بدون الزي الرسمي في الموقع", screen);
             Assert.DoesNotContain("غياب بدون اذن", screen);
+
+            App.sid = "sid=expired";
+            Assert.Contains("alert: error | ", phone.Run("refresh"));
         }
 
         [Fact]
@@ -96,6 +124,9 @@ namespace Ixtetia.Tests
             Assert.Contains("=== monthly", screen);
             Assert.True(screen.IndexOf("29 يوم دوام") < screen.IndexOf("30 يوم دوام"));
             Assert.DoesNotContain("موقع الميناء", screen);
+
+            App.sid = "sid=expired";
+            Assert.Contains("alert: error | ", phone.Run("refresh"));
         }
 
         static int CountOf(string text, string part) => text.Split(part).Length - 1;

@@ -47,6 +47,14 @@ namespace Ixtetia.Tests
             Assert.Contains("alert: تحديث بيانات | تمت عملية التحديث بنجاح", screen);
             Assert.Contains("=== Employee", screen);
             Assert.Contains("phone: 777000111", screen);
+
+            phone.Shown.Navigation.PushAsync(new update_number());
+            App.sid = "sid=expired";
+            phone.Run("type phone 777000222");
+            screen = phone.Run("tap حفظ");
+            Assert.Contains("alert: خطاء | ", screen);
+            Assert.DoesNotContain("تمت عملية التحديث بنجاح", screen);
+            Assert.Contains("=== update_number", screen);
         }
 
         [Fact]
@@ -59,6 +67,10 @@ namespace Ixtetia.Tests
             Assert.Contains("الاجازات", screen);
             Assert.DoesNotContain("المناوبات", screen);
             Assert.Contains("alert: تفاصيل التظلمات | تم صرف الراتب كاملا 1 | [موافق]", phone.Run("tap الراتب"));
+
+            App.sid = "sid=expired";
+            phone.Shown.Navigation.PushAsync(new Tathlomat());
+            Assert.Contains("alert: error | ", phone.Run(""));
         }
     }
 }

@@ -17,36 +17,43 @@ namespace Ixtetia.views
         }
         async void GetEmployeeInfo()
         {
-            var hc = new System.Net.Http.HttpClient();
-            hc.DefaultRequestHeaders.Accept.Clear();
-            hc.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            hc.DefaultRequestHeaders.Add("Cookie", App.sid);
-            var response = await hc.GetAsync(App.Url + "api/resource/Employee?fields=[\"*\"]");
-            if (response.IsSuccessStatusCode)
+            try
             {
-                var reponseResult = await response.Content.ReadAsStringAsync();
-                var tempObj = JsonConvert.DeserializeObject(reponseResult);
-                var tmp = JObject.Parse(reponseResult);
-                var resurlt_objects = tmp.SelectToken("data");
-                BindingContext = tempObj;
-                foreach (var param in resurlt_objects)
+                var hc = new System.Net.Http.HttpClient();
+                hc.DefaultRequestHeaders.Accept.Clear();
+                hc.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                hc.DefaultRequestHeaders.Add("Cookie", App.sid);
+                var response = await hc.GetAsync(App.Url + "api/resource/Employee?fields=[\"*\"]");
+                if (response.IsSuccessStatusCode)
                 {
-                    nu_gu.Text = param["nu_appoin"].ToString();
-                    full_name.Text = param["employee_name"].ToString();
-                    phone.Text = param["cell_number"].ToString();
-                    status.Text = param["marital_status"].ToString();
-                    mother_name.Text = param["na_mother"].ToString();
-                    birthdate.Text = param["date_of_birth"].ToString();
-                    ID_card.Text = param["passport_number"].ToString();
-                    App.EmployeeID = param["name"].ToString();
-                    App.EmpName = param["name"].ToString(); 
-                    App.nu_gu = int.Parse(param["nu_appoin"].ToString()); 
-                    Title = param["employee_name"].ToString();
+                    var reponseResult = await response.Content.ReadAsStringAsync();
+                    var tempObj = JsonConvert.DeserializeObject(reponseResult);
+                    var tmp = JObject.Parse(reponseResult);
+                    var resurlt_objects = tmp.SelectToken("data");
+                    BindingContext = tempObj;
+                    foreach (var param in resurlt_objects)
+                    {
+                        nu_gu.Text = param["nu_appoin"].ToString();
+                        full_name.Text = param["employee_name"].ToString();
+                        phone.Text = param["cell_number"].ToString();
+                        status.Text = param["marital_status"].ToString();
+                        mother_name.Text = param["na_mother"].ToString();
+                        birthdate.Text = param["date_of_birth"].ToString();
+                        ID_card.Text = param["passport_number"].ToString();
+                        App.EmployeeID = param["name"].ToString();
+                        App.EmpName = param["employee_name"].ToString();
+                        App.nu_gu = int.TryParse(param["nu_appoin"].ToString(), out var number) ? number : 0;
+                        Title = param["employee_name"].ToString();
+                    }
+                }
+                else
+                {
+                    await DisplayAlert("Error", "Something went wrong", "OK");
                 }
             }
-            else
+            catch (Exception ex)
             {
-                await DisplayAlert("Error", "Something went wrong", "OK");
+                await DisplayAlert("خطاء", ex.Message.ToString(), "موافق");
             }
         }
 

@@ -35,6 +35,7 @@ namespace Ixtetia.views
                 client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                 client.DefaultRequestHeaders.Add("Cookie", App.sid);
                 var response = await client.GetAsync(BaseUrl);
+                response.EnsureSuccessStatusCode();
                 var jsonString = await response.Content.ReadAsStringAsync();
                 var data = JsonConvert.DeserializeObject<TathlomResponse<Mokhalfats>>(jsonString);
                 return data.Data;
@@ -48,17 +49,24 @@ namespace Ixtetia.views
             FillListView();
 		}
 
-        void r2_Refreshing(System.Object sender, System.EventArgs e)
+        async void r2_Refreshing(System.Object sender, System.EventArgs e)
         {
             r2.IsRefreshing = true;
-            FillListView();
+            await FillListView();
             r2.IsRefreshing = false;
         }
 
-        async void FillListView()
+        async Task FillListView()
         {
-            var Mokhalfatlist = await mokhalfatlomatApi.GetMokhalfatAsync();
-            mokhalfatCollectionView.ItemsSource = Mokhalfatlist;
+            try
+            {
+                var Mokhalfatlist = await mokhalfatlomatApi.GetMokhalfatAsync();
+                mokhalfatCollectionView.ItemsSource = Mokhalfatlist;
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("error", ex.Message.ToString(), "ok");
+            }
         }
     }
 }

@@ -27,6 +27,7 @@ namespace Ixtetia.views
                 client.DefaultRequestHeaders.Add("Cookie", App.sid);
 
                 var response = await client.GetAsync($"{BaseUrl}");
+                response.EnsureSuccessStatusCode();
                 string pageContent = await response.Content.ReadAsStringAsync();
                 var tathlomat = JsonConvert.DeserializeObject<TathlomResponse<Tathlom>>(pageContent).Data;
 
@@ -53,14 +54,18 @@ namespace Ixtetia.views
 			InitializeComponent ();
             FillListView();
         }
-        private async void FillListView()
+        private async Task FillListView()
         {
-            
-            List<Tathlom> tathlomItems = await TathlomatApi.GetTathlomatAsync();
+            try
+            {
+                List<Tathlom> tathlomItems = await TathlomatApi.GetTathlomatAsync();
 
-            listView.ItemsSource = tathlomItems;
-         
-
+                listView.ItemsSource = tathlomItems;
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("error", ex.Message.ToString(), "ok");
+            }
         }
 
         private void listView_SelectionChanged(object sender, DevExpress.XamarinForms.DataGrid.SelectionChangedEventArgs e)
@@ -74,11 +79,11 @@ namespace Ixtetia.views
 
        
 
-        private void RefreshView_Refreshing(object sender, EventArgs e)
+        private async void RefreshView_Refreshing(object sender, EventArgs e)
 
         {
             r1.IsRefreshing = true;
-            FillListView();
+            await FillListView();
             r1.IsRefreshing = false;
         }
     }

@@ -34,6 +34,7 @@ namespace Ixtetia.views
                 _httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                 _httpClient.DefaultRequestHeaders.Add("Cookie", App.sid);//cookie
                 var response = await _httpClient.GetAsync(BaseUrl);
+                response.EnsureSuccessStatusCode();
                 var responseBody = await response.Content.ReadAsStringAsync();
                 var tathlomResponse = JsonConvert.DeserializeObject<TathlomResponse<Tathlom>>(responseBody);
                 return tathlomResponse.Data;
@@ -54,11 +55,18 @@ namespace Ixtetia.views
 
 
         }
-        private async void FillListView()
+        private async Task FillListView()
         {
-            var list = await TathlomatApi.GetTathlomatAsync();
+            try
+            {
+                var list = await TathlomatApi.GetTathlomatAsync();
 
-            tathlomCollectionView.ItemsSource = list;
+                tathlomCollectionView.ItemsSource = list;
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("error", ex.Message.ToString(), "ok");
+            }
         }
 
         private async void ImageButton_Clicked(object sender, EventArgs e)
@@ -72,12 +80,12 @@ namespace Ixtetia.views
             { await DisplayAlert("error", ex.Message.ToString(), "ok"); }
         }
 
-        private void r2_Refreshing(object sender, EventArgs e)
+        private async void r2_Refreshing(object sender, EventArgs e)
         {
             try
             {
                 r2.IsRefreshing = true;
-                FillListView();
+                await FillListView();
                 r2.IsRefreshing = false;
             }
             catch (Exception ex) { DisplayAlert("error", ex.Message.ToString(), "ok"); }

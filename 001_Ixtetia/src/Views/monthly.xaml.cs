@@ -20,11 +20,16 @@ namespace Ixtetia.views
         }
         private async Task FillListView()
         {
-            
-            var monthlylist = await MonthlyApi.GetMonthlyAsync();
-         
-            monthlyCollectionView.ItemsSource = monthlylist;
-           
+            try
+            {
+                var monthlylist = await MonthlyApi.GetMonthlyAsync();
+
+                monthlyCollectionView.ItemsSource = monthlylist;
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("error", ex.Message.ToString(), "ok");
+            }
         }
 
         public class MonthlyApi
@@ -38,6 +43,7 @@ namespace Ixtetia.views
                 _httpClient.DefaultRequestHeaders.Add("Cookie", App.sid);
 
                 var response = await _httpClient.GetAsync($"{BaseUrl}");
+                response.EnsureSuccessStatusCode();
 
                 var json = await response.Content.ReadAsStringAsync();
                 var monthly = JsonConvert.DeserializeObject<MonthlyResponse<Monthly>>(json);

@@ -33,6 +33,7 @@ namespace Ixtetia.views
                 httpClient.DefaultRequestHeaders.Add("Cookie", App.sid);
 
                 var response = await httpClient.GetAsync(BaseUrl);
+                response.EnsureSuccessStatusCode();
                 var content = await response.Content.ReadAsStringAsync();
 
                 return JsonConvert.DeserializeObject<SolfResponse<solf>>(content).Data;
@@ -51,18 +52,25 @@ namespace Ixtetia.views
 			FillListView();
 		}
 
-        private async void FillListView()
+        private async Task FillListView()
         {
-            var solfList = await SolfApi.GetSolfAsync();
-            solfhCollectionView.ItemsSource = solfList;
+            try
+            {
+                var solfList = await SolfApi.GetSolfAsync();
+                solfhCollectionView.ItemsSource = solfList;
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("error", ex.Message.ToString(), "ok");
+            }
         }
 
-        private void r2_Refreshing(object sender, EventArgs e)
+        private async void r2_Refreshing(object sender, EventArgs e)
         {
             try
             {
                 r2.IsRefreshing = true;
-                FillListView();
+                await FillListView();
                 r2.IsRefreshing = false;
             }
             catch (Exception ex)

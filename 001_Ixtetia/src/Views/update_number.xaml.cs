@@ -30,6 +30,7 @@ namespace Ixtetia.views {
                 }), System.Text.Encoding.UTF8, "application/json");
 
                 var result = await hc.PutAsync(url, content1);
+                result.EnsureSuccessStatusCode();
                 await this.DisplayAlert("تحديث بيانات", "تمت عملية التحديث بنجاح", "OK");
 
                 await Navigation.PushAsync(new Employee());

@@ -36,9 +36,11 @@ namespace Ixtetia.views
                 HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, App.Url + "api/method/logout");
 
                 request.Headers.Add("Accept", "application/json");
+                request.Headers.Add("Cookie", App.sid);
 
                 HttpResponseMessage response = await client.SendAsync(request);
                  response.EnsureSuccessStatusCode();
+                 App.sid = null;
 
                  client.DefaultRequestHeaders.Clear();
                 await Navigation.PushAsync(new NavigationPage(new Ixtetia.Views.LoginPage()));
