@@ -40,14 +40,7 @@ namespace Ixtetia
             DevExpress.XamarinForms.DataForm.Initializer.Init();
 
             DevExpress.XamarinForms.Popup.Initializer.Init();
-            
-            var U = UserName;
-            var S = sid;
-            var E = EmployeeID;
-            var N = nu_gu;
-            var em = EmpName;
 
-            String imie = Imei;
             // Forces the light theme whatever the device setting is.
             Current.UserAppTheme = OSAppTheme.Light;
             // Stored properties persist across launches, so a missing "id" key marks the first
