@@ -19,14 +19,14 @@ namespace Ixtetia.Views
             InitializeComponent();
 
         }
-        async void Register_Clicked(object sender, EventArgs e)
+        async void contact_Clicked(object sender, EventArgs e)
         {
             await Navigation.PushAsync(new Contactinfo());
 
         }
 
 
-        async void SimpleButton_Clicked(object sender, EventArgs e)
+        async void LoginButton_Clicked(object sender, EventArgs e)
         {
             if (Connectivity.NetworkAccess != NetworkAccess.Internet)
             {
@@ -43,7 +43,7 @@ namespace Ixtetia.Views
 
             try
             {
-                var url1 = App.Url + "api/method/login";
+                var url = App.Url + "api/method/login";
                 var credentials = new FormUrlEncodedContent(new Dictionary<string, string> { ["usr"] = nu_gu.Text ?? "", ["pwd"] = Password.Text ?? "" });
 
                 var handler = new HttpClientHandler { AllowAutoRedirect = false, UseCookies = true };
@@ -53,7 +53,7 @@ namespace Ixtetia.Views
 
 
 
-                HttpResponseMessage response = await client.PostAsync(url1, credentials);
+                HttpResponseMessage response = await client.PostAsync(url, credentials);
 
                 if (response.IsSuccessStatusCode)
 

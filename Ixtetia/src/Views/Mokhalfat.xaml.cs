@@ -20,9 +20,9 @@ namespace Ixtetia.views
             public string details { get; set; }
         }
 
-        public class mokhalfatlomatApi
+        public class MokhalfatApi
         {
-            private class TathlomResponse<T>
+            private class MokhalfatResponse<T>
             {
                 public List<T> Data { get; set; }
             }
@@ -37,7 +37,7 @@ namespace Ixtetia.views
                 var response = await client.GetAsync(BaseUrl);
                 response.EnsureSuccessStatusCode();
                 var jsonString = await response.Content.ReadAsStringAsync();
-                var data = JsonConvert.DeserializeObject<TathlomResponse<Mokhalfats>>(jsonString);
+                var data = JsonConvert.DeserializeObject<MokhalfatResponse<Mokhalfats>>(jsonString);
                 return data.Data;
             }
         }
@@ -60,7 +60,7 @@ namespace Ixtetia.views
         {
             try
             {
-                var Mokhalfatlist = await mokhalfatlomatApi.GetMokhalfatAsync();
+                var Mokhalfatlist = await MokhalfatApi.GetMokhalfatAsync();
                 mokhalfatCollectionView.ItemsSource = Mokhalfatlist;
             }
             catch (Exception ex)

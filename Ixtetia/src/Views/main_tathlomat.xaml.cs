@@ -69,7 +69,7 @@ namespace Ixtetia.views
             }
         }
 
-        private async void ImageButton_Clicked(object sender, EventArgs e)
+        private async void NewTathlom_Clicked(object sender, EventArgs e)
         {
             try
             {

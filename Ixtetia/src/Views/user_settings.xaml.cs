@@ -57,7 +57,7 @@ namespace Ixtetia.views
             }
         }
 
-        private async System.Threading.Tasks.Task password()
+        private async System.Threading.Tasks.Task UpdatePasswordAsync()
         {
             try
             {
@@ -112,7 +112,7 @@ namespace Ixtetia.views
             activity.IsEnabled = true;
             activity.IsVisible = true;
             activity.IsRunning = true;
-            await password();
+            await UpdatePasswordAsync();
 
             activity.IsEnabled = false;
             activity.IsVisible = false;
