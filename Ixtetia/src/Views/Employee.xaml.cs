@@ -26,12 +26,12 @@ namespace Ixtetia.views
                 var response = await hc.GetAsync(App.Url + "api/resource/Employee?fields=[\"*\"]");
                 if (response.IsSuccessStatusCode)
                 {
-                    var reponseResult = await response.Content.ReadAsStringAsync();
-                    var tempObj = JsonConvert.DeserializeObject(reponseResult);
-                    var tmp = JObject.Parse(reponseResult);
-                    var resurlt_objects = tmp.SelectToken("data");
+                    var responseResult = await response.Content.ReadAsStringAsync();
+                    var tempObj = JsonConvert.DeserializeObject(responseResult);
+                    var tmp = JObject.Parse(responseResult);
+                    var result_objects = tmp.SelectToken("data");
                     BindingContext = tempObj;
-                    foreach (var param in resurlt_objects)
+                    foreach (var param in result_objects)
                     {
                         nu_gu.Text = param["nu_appoin"].ToString();
                         full_name.Text = param["employee_name"].ToString();

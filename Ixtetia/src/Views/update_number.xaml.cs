@@ -9,14 +9,14 @@ namespace Ixtetia.views {
     using Xamarin.Forms.Xaml;
     
     
-    [Xamarin.Forms.Xaml.XamlCompilationAttribute(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class update_number : global::Xamarin.Forms.ContentPage {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class update_number : ContentPage {
 
         public update_number() {
             InitializeComponent();
         }
 
-        //update phon number
+        //update phone number
         private async System.Threading.Tasks.Task UpdatephoneAsync() {
             try {
                 string url = App.Url + "api/resource/Employee/" + App.EmployeeID.ToString();
@@ -24,12 +24,12 @@ namespace Ixtetia.views {
                 hc.DefaultRequestHeaders.Accept.Clear();
                 hc.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                 hc.DefaultRequestHeaders.Add("Cookie", App.sid);
-                var content1 = new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(new {
+                var content = new StringContent(JsonConvert.SerializeObject(new {
                     cell_number = this.phone.Text,
 
-                }), System.Text.Encoding.UTF8, "application/json");
+                }), Encoding.UTF8, "application/json");
 
-                var result = await hc.PutAsync(url, content1);
+                var result = await hc.PutAsync(url, content);
                 result.EnsureSuccessStatusCode();
                 await this.DisplayAlert("تحديث بيانات", "تمت عملية التحديث بنجاح", "OK");
 
@@ -46,14 +46,14 @@ namespace Ixtetia.views {
             hc.DefaultRequestHeaders.Accept.Clear();
             hc.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             hc.DefaultRequestHeaders.Add("Cookie", App.sid);
-            var url1 = App.Url + "api/resource/Employee/" + App.EmployeeID.ToString();
-            HttpResponseMessage response = await hc.GetAsync(url1);
+            var url = App.Url + "api/resource/Employee/" + App.EmployeeID.ToString();
+            HttpResponseMessage response = await hc.GetAsync(url);
             if (response.IsSuccessStatusCode) {
                 var json = await response.Content.ReadAsStringAsync();
-                var mCountry = JsonConvert.DeserializeObject(json);//deserialize json
+                var employee = JsonConvert.DeserializeObject(json);//deserialize json
                 var ajson = JObject.Parse(json);
                 var flist = ajson.SelectToken("data");
-                this.BindingContext = mCountry;
+                this.BindingContext = employee;
                 foreach (var item in flist) {
                     try {
 
