@@ -2,11 +2,12 @@ using System;
 using System.Collections.Generic;
 using Plugin.Media.Abstractions;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace Ixtetia.views
 {
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class Register : global::Xamarin.Forms.ContentPage
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Register : ContentPage
     {
         public Register()
         {

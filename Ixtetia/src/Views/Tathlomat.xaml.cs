@@ -26,7 +26,7 @@ namespace Ixtetia.views
                 client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                 client.DefaultRequestHeaders.Add("Cookie", App.sid);
 
-                var response = await client.GetAsync($"{BaseUrl}");
+                var response = await client.GetAsync(BaseUrl);
                 response.EnsureSuccessStatusCode();
                 string pageContent = await response.Content.ReadAsStringAsync();
                 var tathlomat = JsonConvert.DeserializeObject<TathlomResponse<Tathlom>>(pageContent).Data;
