@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -311,7 +312,17 @@ namespace PhoneHost
             static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(150);
             readonly BlockingCollection<(SendOrPostCallback work, object state)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
             int operations;
+            static int requests;
             Thread thread;
+
+            // Pages load from their constructors without awaiting: count the HTTP requests in flight as work too.
+            static UiThread() => ActivitySource.AddActivityListener(new ActivityListener
+            {
+                ShouldListenTo = source => source.Name == "System.Net.Http",
+                Sample = (ref ActivityCreationOptions<ActivityContext> options) => ActivitySamplingResult.PropagationData,
+                ActivityStarted = activity => Interlocked.Increment(ref requests),
+                ActivityStopped = activity => Interlocked.Decrement(ref requests),
+            });
 
             public bool IsCurrent => Thread.CurrentThread == thread;
 
@@ -320,13 +331,13 @@ namespace PhoneHost
             public override void OperationCompleted() => Interlocked.Decrement(ref operations);
             public override SynchronizationContext CreateCopy() => this;
 
-            /// <summary>Runs the posted work until the async handlers have ended and nothing has been posted
-            /// for a short spell, or half a minute has passed.</summary>
+            /// <summary>Runs the posted work until the async handlers and HTTP requests have ended and nothing
+            /// has been posted for a short spell, or half a minute has passed.</summary>
             public void RunUntilIdle()
             {
                 thread = Thread.CurrentThread;
                 var deadline = DateTime.UtcNow.AddSeconds(30);
-                while ((queue.TryTake(out var item, Quiet) || Volatile.Read(ref operations) > 0) && DateTime.UtcNow < deadline)
+                while ((queue.TryTake(out var item, Quiet) || Volatile.Read(ref operations) > 0 || Volatile.Read(ref requests) > 0) && DateTime.UtcNow < deadline)
                     item.work?.Invoke(item.state);
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Ixtetia.views;
+using Xamarin.Forms;
 using Xunit;
 
 namespace Ixtetia.Tests
@@ -61,7 +62,7 @@ namespace Ixtetia.Tests
         public void GrievanceGridShowsRowDetails()
         {
             LogIn();
-            phone.Shown.Navigation.PushAsync(new Tathlomat());
+            Device.BeginInvokeOnMainThread(() => phone.Shown.Navigation.PushAsync(new Tathlomat()));
             var screen = phone.Run("");
             Assert.Contains("نوع التظلم", screen);
             Assert.Contains("الاجازات", screen);
@@ -69,7 +70,7 @@ namespace Ixtetia.Tests
             Assert.Contains("alert: تفاصيل التظلمات | تم صرف الراتب كاملا 1 | [موافق]", phone.Run("tap الراتب"));
 
             App.sid = "sid=expired";
-            phone.Shown.Navigation.PushAsync(new Tathlomat());
+            Device.BeginInvokeOnMainThread(() => phone.Shown.Navigation.PushAsync(new Tathlomat()));
             Assert.Contains("alert: error | ", phone.Run(""));
         }
     }
